@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public static class CurrencyHandler
+{
+       public static int gold;
+       public static float multiplier;
+
+       public static void ChangeGold(int modifier)
+       {
+              // Floor rounds down: 3 gold at multiplier 1.5 adds 4.
+              float value = modifier * multiplier;
+
+              gold += Mathf.FloorToInt(value);
+       }
+}
