@@ -3,7 +3,7 @@ using UnityEngine;
 public static class CurrencyHandler
 {
        public static int gold;
-       public static float multiplier;
+       public static float multiplier = 1;
 
        public static void ChangeGold(int modifier)
        {

@@ -54,12 +54,14 @@ public class PickpocketOnCollide : MonoBehaviour
 
     void OnTriggerExit(Collider other) 
     {
-       // Unlike enter, exit runs for any collider and assumes it has EnemyBase and PlayerMovement
-       // with a target holding EnemySquad.
-       other.GetComponent<EnemyBase>().goldDrop = Mathf.RoundToInt(other.GetComponent<EnemyBase>().goldDrop* 0.5f);
-       other.GetComponent<PlayerMovement>().target.GetComponent<EnemySquad>().attackCooldown = storage1;
-       other.GetComponent<PlayerMovement>().target.GetComponent<EnemySquad>().movementSpeed = storage2;
-       pickpocket.SetActive(false);
+       // As on enter, only an enemy is touched; its own EnemySquad gets the saved values back.
+       if(other.GetComponent<EnemyBase>() != null)
+       {
+           other.GetComponent<EnemyBase>().goldDrop = Mathf.RoundToInt(other.GetComponent<EnemyBase>().goldDrop* 0.5f);
+           other.GetComponent<EnemySquad>().attackCooldown = storage1;
+           other.GetComponent<EnemySquad>().movementSpeed = storage2;
+           pickpocket.SetActive(false);
+       }
     }
 
     /// <summary>

@@ -53,7 +53,7 @@ public class PlayerBase : Entity
        {
               base.LevelUp();
 
-              // Raises max health by 25% per level, but current health does not change.
-              health.maxHealth *= 1.25f;
+              // Raises max health by 25% per level and heals by the gain.
+              health.ChangeMaxHealth(1.25f);
        }
 }

@@ -43,10 +43,7 @@ public class Trooper : MonoBehaviour
                 var rotation = Quaternion.LookRotation(relativePos);
                 transform.rotation = rotation;
 
-                // This branch only runs when squad.attacking is true, so this test is always false
-                // and the step never runs here.
-                if (!squad.attacking)
-                    transform.position += transform.forward * Time.deltaTime * squad.movementSpeed;
+                transform.position += transform.forward * Time.deltaTime * squad.movementSpeed;
                 attacking = false;
                 ChangeAttackAnimation();
             }
