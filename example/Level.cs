@@ -140,7 +140,12 @@ public static class Level
         selection.squad3 = squads[2].GetComponent<TroopHandler>();
         selection.skillH = skills;
         for (int i = 1; i <= 9; i++)
-            Set(selection, $"but{i}", MakeButton($"Class {i}", selection.transform));
+        {
+            // Locked until TroopSelection opens the classes of its tier.
+            Button button = MakeButton($"Class {i}", selection.transform);
+            button.interactable = false;
+            Set(selection, $"but{i}", button);
+        }
         for (int i = 1; i <= 3; i++)
             Set(selection, $"selectionImg{i}", Make($"Slot Image {i}", selection.transform).AddComponent<Image>());
 
