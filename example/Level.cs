@@ -128,8 +128,9 @@ public static class Level
         attacks.charge = Effect("Charge", heroObject.transform);
         attacks.tune = Effect("Battle Tune", heroObject.transform);
         attacks.pickpocket = Effect("Pickpocket", heroObject.transform);
-        attacks.pickpocket.AddComponent<BoxCollider>().isTrigger = true;
-        attacks.pickpocket.GetComponent<BoxCollider>().size = new Vector3(10, 2, 10);
+        BoxCollider zone = attacks.pickpocket.AddComponent<BoxCollider>();
+        zone.isTrigger = true;
+        zone.size = new Vector3(10, 2, 10);
         PickpocketOnCollide pickpocket = attacks.pickpocket.AddComponent<PickpocketOnCollide>();
         pickpocket.pickpocket = Effect("Pickpocket Effect", null);
         pickpocket.player = hero;
