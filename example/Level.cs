@@ -1,7 +1,8 @@
 // The level, built in code as the scene would hold it: the objects, their components, and each field that the
-// scripts read, set as the scene sets it. Prefabs are kept under an inactive holder, so they never run.
+// scripts read, set as the scene sets it, and each button's On Click list. Prefabs are kept under an inactive holder, so they never run.
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public static class Level
@@ -111,6 +112,8 @@ public static class Level
         {
             Button button = MakeButton($"Skill {i}", skills.transform);
             button.gameObject.SetActive(false);
+            int slot = i;
+            button.onClick.AddListener(() => skills.LaunchSkill(slot));
             Set(skills, $"btnSkill{i}", button);
             Set(skills, $"skillFill{i}", Make($"Fill {i}", Make($"Frame {i}", button.transform).transform).AddComponent<Image>());
             Set(skills, $"txt_wait{i}", Make($"Wait {i}", button.transform).AddComponent<Text>());
@@ -140,11 +143,15 @@ public static class Level
         selection.squad2 = squads[1].GetComponent<TroopHandler>();
         selection.squad3 = squads[2].GetComponent<TroopHandler>();
         selection.skillH = skills;
+        // Tier 1, 2 and 3, each with one class of each family.
+        UnityAction[] picks = { selection.SelectKnight, selection.SelectCleric, selection.SelectRanger, selection.SelectBarbarian,
+            selection.SelectMage, selection.SelectBard, selection.SelectCommander, selection.SelectSorcerer, selection.SelectThief };
         for (int i = 1; i <= 9; i++)
         {
             // Locked until TroopSelection opens the classes of its tier.
             Button button = MakeButton($"Class {i}", selection.transform);
             button.interactable = false;
+            button.onClick.AddListener(picks[i - 1]);
             Set(selection, $"but{i}", button);
         }
         for (int i = 1; i <= 3; i++)
@@ -154,7 +161,10 @@ public static class Level
         upgrade.goldTxt = Make("Gold Text", upgrade.transform).AddComponent<Text>();
         for (int i = 1; i <= 9; i++)
         {
-            Set(upgrade, $"but{i}", MakeButton($"Upgrade {i}", upgrade.transform));
+            Button button = MakeButton($"Upgrade {i}", upgrade.transform);
+            int type = i;
+            button.onClick.AddListener(() => upgrade.Upgrade(type));
+            Set(upgrade, $"but{i}", button);
             Set(upgrade, $"tex{i}", Make($"Price {i}", upgrade.transform).AddComponent<Text>());
         }
 

@@ -1,12 +1,13 @@
 // The start: builds the level, runs its first frame, then reads commands from standard input, one a line, as a
 // player's buttons, held keys and the passing of time would give them:
-//   Type.Method [arg] | Name/Type.Method [arg] | wait S | show Name | # comment
+//   click Name | Type.Method [arg] | Name/Type.Method [arg] | wait S | show Name | gizmos | # comment
 using System;
 using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 Level.Build();
 Engine.Frame();
@@ -36,6 +37,13 @@ static string Run(string line)
     }
     if (line.StartsWith("show "))
         return Show(line[5..]);
+    if (line.StartsWith("click "))
+        return Click(line[6..]);
+    if (line == "gizmos")
+    {
+        Engine.DrawGizmos();
+        return string.Concat(Gizmos.drawn.Select(shape => $"{shape.shape} {shape.a} {shape.b} {shape.color}\n"));
+    }
 
     int slash = line.IndexOf('/');
     string name = slash < 0 ? null : line[..slash];
@@ -55,13 +63,25 @@ static string Run(string line)
     return "";
 }
 
-// The object's position and the public fields of each of its components; a reference shows as its object's name.
+// Clicks the active button of that name; the engine ignores a click on a button that is not interactable.
+static string Click(string name)
+{
+    Button button = GameObject.Find(name)?.GetComponent<Button>();
+    if (button == null)
+        return $"no such button: {name}\n";
+    if (!button.interactable)
+        return $"{name} is locked\n";
+    button.onClick.Invoke();
+    return "";
+}
+
+// The object's position, facing and the public fields of each of its components; a reference shows as its object's name.
 static string Show(string name)
 {
     GameObject obj = GameObject.Find(name);
     if (obj == null)
         return $"no such object: {name}\n";
-    string text = $"{name} at {obj.transform.position}\n";
+    string text = $"{name} at {obj.transform.position} facing {obj.transform.forward}\n";
     foreach (Component component in obj.GetComponents<Component>().Where(c => c is not Transform))
         text += $"  {component.GetType().Name}: " + string.Join(", ", component.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
             .Select(field => $"{field.Name} = {Format(field.GetValue(component))}")) + "\n";

@@ -1,4 +1,6 @@
 // Stand-in for the Unity engine's UI, written from its callers in src/, example/ and tests/: not the engine, nor a port of it.
+using UnityEngine.Events;
+
 namespace UnityEngine.UI
 {
     public class Image : MonoBehaviour
@@ -17,6 +19,7 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Image image;
+        public UnityEvent onClick = new UnityEvent();
     }
 
     public class Slider : MonoBehaviour
