@@ -41,7 +41,8 @@ public class BossMovement : MonoBehaviour
        {
               if (aggressive)
               {
-                     float distanceToPlayer = Vector3.Distance(transform.position, player.transform.position);
+                     // Without a player the boss never comes in range and keeps walking.
+                     float distanceToPlayer = player != null ? Vector3.Distance(transform.position, player.transform.position) : float.PositiveInfinity;
 
                      if (player != null)
                      {
@@ -70,6 +71,8 @@ public class BossMovement : MonoBehaviour
                      }
                      else
                      {
+                            GetComponent<Animator>().SetBool("Attacking", false);
+                            attacking = false;
                             GetComponent<Animator>().SetBool("Walking", true);
                             cc.Move(transform.forward * Time.deltaTime * movementSpeed);
                      }

@@ -119,6 +119,15 @@ public class SpawnAndBossTests : LevelTests
         boss.aggressive = true;
         Assert.InRange(FramesBetweenHits(hero.GetComponent<Health>()), 30, 31);
         Assert.InRange(Vector3.Distance(boss.transform.position, hero.transform.position), 0, 3);
+
+        hero.transform.position += new Vector3(0, 0, 20);
+        Engine.Frame();
+        Assert.False(boss.attacking || boss.GetComponent<Animator>().GetBool("Attacking"));
+
+        boss.player = null;
+        float health = hero.GetComponent<Health>().currentHealth;
+        Engine.Run(1);
+        Assert.Equal(health, hero.GetComponent<Health>().currentHealth);
     }
 
     [Fact]
