@@ -107,6 +107,10 @@ public class PlayerMovement : MonoBehaviour
 
        public void NewTarget()
        {
+              // Past the last point the target is kept: the boss, or null once it is gone.
+              if (currentTarget >= path.targets.Count)
+                     return;
+
               target = path.targets[currentTarget];
 
               // A SpawnPoint in the path is swapped for the enemy it spawned, so the hero heads

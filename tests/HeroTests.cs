@@ -34,6 +34,12 @@ public class HeroTests : LevelTests
         Assert.Same(hero.transform, boss.target);
         Assert.Equal(0, hero.transform.position.y);
         Assert.True(hero.GetComponent<CharacterController>().isGrounded);
+
+        // The boss falls while an enemy is still listed: past its last point the hero stands.
+        Get<SpawnPoint>("Point 1").Spawn();
+        boss.GetComponent<Health>().ModifyHealth(-1000);
+        Engine.Run(1);
+        Assert.True(hero.movement.target == null);
     }
 
     [Fact]
