@@ -28,6 +28,7 @@ public class SkillHandler : MonoBehaviour
     bool skillReady1;
     bool skillReady2;
     bool skillReady3; 
+    Coroutine[] countdowns = new Coroutine[3];
     public SpecialAttackHandler specialAttack;
     public bool doubleLoadSpeed = false;
 
@@ -121,7 +122,7 @@ public class SkillHandler : MonoBehaviour
                 skillFill1.sprite = Resources.Load<Sprite>("Skill_icons/"+FetchSkillIcon(troopClass));
                 skill1 = troopClass;
                 skillTimer1 = FetchSkillTime(troopClass);
-                StartCoroutine(Countdown(1));
+                countdowns[0] = StartCoroutine(Countdown(1));
             }
                 
             break;
@@ -136,7 +137,7 @@ public class SkillHandler : MonoBehaviour
                 skillFill2.sprite = Resources.Load<Sprite>("Skill_icons/"+FetchSkillIcon(troopClass));
                 skill2 = troopClass;
                 skillTimer2 = FetchSkillTime(troopClass);
-                StartCoroutine(Countdown(2));
+                countdowns[1] = StartCoroutine(Countdown(2));
             }
                 
             break;
@@ -151,7 +152,7 @@ public class SkillHandler : MonoBehaviour
                 skillFill3.sprite = Resources.Load<Sprite>("Skill_icons/"+FetchSkillIcon(troopClass));
                 skill3 = troopClass;
                 skillTimer3 = FetchSkillTime(troopClass);
-                StartCoroutine(Countdown(3));
+                countdowns[2] = StartCoroutine(Countdown(3));
             }
                 
             break;
@@ -171,19 +172,19 @@ public class SkillHandler : MonoBehaviour
             Skill(skill1);
             skillFill1.gameObject.transform.parent.transform.localScale = new Vector3(1f, 1f, 1f);
             btnSkill1.interactable = false;
-            StartCoroutine(Countdown(1));   
+            countdowns[0] = StartCoroutine(Countdown(1));   
             break;
             case 2: 
             Skill(skill2);
             skillFill2.gameObject.transform.parent.transform.localScale = new Vector3(1f, 1f, 1f);
             btnSkill2.interactable = false;
-            StartCoroutine(Countdown(2));   
+            countdowns[1] = StartCoroutine(Countdown(2));   
             break;
             case 3: 
             Skill(skill3);
             skillFill3.gameObject.transform.parent.transform.localScale = new Vector3(1f, 1f, 1f);
             btnSkill3.interactable = false;
-            StartCoroutine(Countdown(3));  
+            countdowns[2] = StartCoroutine(Countdown(3));  
             break;
         }
     }
@@ -280,8 +281,8 @@ public class SkillHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Readying only unlocks the button and clears the fill; a countdown already running for that
-    /// slot still ends later and sets the same state again.
+    /// Readying unlocks the button, clears the fill and stops a countdown still running for that
+    /// slot.
     /// </summary>
     public void ReadyAoESkills(){
         string[] skills = new string[3];
@@ -290,6 +291,7 @@ public class SkillHandler : MonoBehaviour
         skills[2] = skill3;
         for(int s =0; s<3; s++){
             if(skills[s]== "Ranger" || skills[s]=="Barbarian" || skills[s]=="Sorcerer"){
+                StopCoroutine(countdowns[s]);
                 if(s ==0){
                     btnSkill1.interactable = true;
                     skillFill1.fillAmount = 0;
@@ -313,6 +315,7 @@ public class SkillHandler : MonoBehaviour
         skills[2] = skill3;
         for(int s =0; s<3; s++){
             if(skills[s]== "Ranger" || skills[s]=="Mage" || skills[s]=="Sorcerer" || skills[s] == "Cleric"){
+                StopCoroutine(countdowns[s]);
                 if(s ==0){
                     btnSkill1.interactable = true;
                     skillFill1.fillAmount = 0;

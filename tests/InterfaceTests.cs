@@ -135,6 +135,12 @@ public class InterfaceTests : LevelTests
         skills.SelectSkill(3, "Bard");
         skills.LaunchSkill(3);
         Assert.Equal((true, false), (skills.btnSkill1.interactable, skills.btnSkill2.interactable));
+
+        // Fired again after being readied, the slot waits out a whole new cooldown.
+        Engine.Run(10);
+        skills.LaunchSkill(1);
+        Engine.Run(29);
+        Assert.False(skills.btnSkill1.interactable);
     }
 
     [Fact]

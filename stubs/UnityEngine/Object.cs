@@ -190,7 +190,9 @@ namespace UnityEngine
     {
         internal bool started;
 
-        public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+
+        public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
 
         public static void print(object message) => Debug.Log(message);
     }
