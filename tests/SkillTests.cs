@@ -67,6 +67,10 @@ public class SkillTests : LevelTests
         enemy.transform.position = new Vector3(0, 0, 30);
         Engine.Frame();
         Assert.Equal((7, 1f, 2f), (enemyBase.goldDrop, enemy.attackCooldown, enemy.movementSpeed));
+        // A squad, not an enemy, leaving the zone changes nothing.
+        Get<Transform>("Squad 1").position = new Vector3(0, 0, -30);
+        Engine.Frame();
+        Assert.Equal((7, 1f, 2f), (enemyBase.goldDrop, enemy.attackCooldown, enemy.movementSpeed));
         Engine.Run(2.5f);
     }
 }
