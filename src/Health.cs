@@ -20,9 +20,9 @@ public class Health : MonoBehaviour
               float previousValue = maxHealth;
               maxHealth *= modifier;
 
-              // Heals by the gain: 100 scaled by 1.25 heals 25, so the missing amount stays the
-              // same.
-              ModifyHealth(maxHealth - previousValue);
+              // Moves health by the change: 100 scaled by 1.25 heals 25, so the missing amount stays
+              // the same; a loss is not a hit.
+              currentHealth += maxHealth - previousValue;
        }
 
        public void ModifyHealth(float modifier)
