@@ -104,7 +104,7 @@ public class SkillHandler : MonoBehaviour
 
     /// <summary>
     /// Assigning a class hides or shows the button, loads its icon from Resources/Skill_icons and
-    /// starts a full cooldown before first use.
+    /// starts a full cooldown before first use, in place of the slot's running one.
     /// </summary>
     public void SelectSkill(int slotNumber, string troopClass){
         switch (slotNumber)
@@ -122,6 +122,8 @@ public class SkillHandler : MonoBehaviour
                 skillFill1.sprite = Resources.Load<Sprite>("Skill_icons/"+FetchSkillIcon(troopClass));
                 skill1 = troopClass;
                 skillTimer1 = FetchSkillTime(troopClass);
+                if(countdowns[0] != null)
+                    StopCoroutine(countdowns[0]);
                 countdowns[0] = StartCoroutine(Countdown(1));
             }
                 
@@ -137,6 +139,8 @@ public class SkillHandler : MonoBehaviour
                 skillFill2.sprite = Resources.Load<Sprite>("Skill_icons/"+FetchSkillIcon(troopClass));
                 skill2 = troopClass;
                 skillTimer2 = FetchSkillTime(troopClass);
+                if(countdowns[1] != null)
+                    StopCoroutine(countdowns[1]);
                 countdowns[1] = StartCoroutine(Countdown(2));
             }
                 
@@ -152,6 +156,8 @@ public class SkillHandler : MonoBehaviour
                 skillFill3.sprite = Resources.Load<Sprite>("Skill_icons/"+FetchSkillIcon(troopClass));
                 skill3 = troopClass;
                 skillTimer3 = FetchSkillTime(troopClass);
+                if(countdowns[2] != null)
+                    StopCoroutine(countdowns[2]);
                 countdowns[2] = StartCoroutine(Countdown(3));
             }
                 

@@ -99,7 +99,7 @@ public class InterfaceTests : LevelTests
         Assert.True(skills.btnSkill2.gameObject.activeSelf);
         Assert.InRange(skills.skillFill2.fillAmount, 0.99f, 1);
         Engine.Run(9.9f);
-        Assert.False(skills.btnSkill2.interactable);
+        Assert.Equal((false, false), (skills.btnSkill1.interactable, skills.btnSkill2.interactable));
         Engine.Run(0.2f);
         Assert.True(skills.btnSkill2.interactable);
         Assert.Equal(1.1f, skills.skillFill2.transform.parent.localScale.x);
