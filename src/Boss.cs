@@ -11,13 +11,13 @@ public class Boss : Entity
 
               // Turns off collision between the boss and every squad and trooper that exists at
               // this point, so the boss runs through them.
-              foreach (Squad squads in FindObjectsOfType<Squad>())
+              foreach (Squad squad in FindObjectsOfType<Squad>())
               {
-                     if (cc != null && squads.cc != null)
+                     if (cc != null && squad.cc != null)
                      {
-                            Physics.IgnoreCollision(cc, squads.cc, true);
+                            Physics.IgnoreCollision(cc, squad.cc, true);
 
-                            foreach (Trooper trooper in squads.members)
+                            foreach (Trooper trooper in squad.members)
                             {
                                    Physics.IgnoreCollision(cc, trooper.GetComponent<CharacterController>(), true);
                             }

@@ -37,11 +37,11 @@ public class PlayerMovement : MonoBehaviour
                             {
                                    // The first aggressive enemy in list order wins, not the
                                    // nearest.
-                                   foreach (Transform transform in player.generator.enemies)
+                                   foreach (Transform enemy in player.generator.enemies)
                                    {
-                                          if (transform.GetComponent<EnemyBase>().aggressive)
+                                          if (enemy.GetComponent<EnemyBase>().aggressive)
                                           {
-                                                 target = transform;
+                                                 target = enemy;
                                                  // Returning here skips this frame's gravity step.
                                                  return;
                                           }
@@ -67,11 +67,11 @@ public class PlayerMovement : MonoBehaviour
                             if (Vector3.Distance(transform.position, target.position) < 1
                                    && target.GetComponent<EnemyBase>() == null)
                             {
-                                   foreach (Transform transform in player.generator.enemies)
+                                   foreach (Transform enemy in player.generator.enemies)
                                    {
-                                          if (transform.GetComponent<EnemyBase>().aggressive)
+                                          if (enemy.GetComponent<EnemyBase>().aggressive)
                                           {
-                                                 target = transform;
+                                                 target = enemy;
                                                  return;
                                           }
                                    }
@@ -93,13 +93,13 @@ public class PlayerMovement : MonoBehaviour
               float distance = 10000f;
               Transform closestTarget = null;
 
-              foreach (Transform transform in player.generator.enemies)
+              foreach (Transform enemy in player.generator.enemies)
               {
-                     float distanceToTarget = Vector3.Distance(this.transform.position, transform.position);
+                     float distanceToTarget = Vector3.Distance(transform.position, enemy.position);
                      if (distanceToTarget < distance)
                      {
                             distance = distanceToTarget;
-                            closestTarget = transform;
+                            closestTarget = enemy;
                      }
               }
               target = closestTarget;

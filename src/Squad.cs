@@ -36,22 +36,22 @@ public class Squad : MonoBehaviour
 
               // Turns off collision between this squad and every FriendlySquad, including itself,
               // and between all their troopers.
-              foreach (FriendlySquad expression in FindObjectsOfType<FriendlySquad>())
+              foreach (FriendlySquad otherSquad in FindObjectsOfType<FriendlySquad>())
               {
-                     if (cc != null && expression.cc != null)
+                     if (cc != null && otherSquad.cc != null)
                      {
-                            Physics.IgnoreCollision(cc, expression.cc, true);
+                            Physics.IgnoreCollision(cc, otherSquad.cc, true);
                             foreach (Trooper trooper in members)
                             {
                                    CharacterController character = trooper.GetComponent<CharacterController>();
-                                   Physics.IgnoreCollision(character, expression.cc, true);
+                                   Physics.IgnoreCollision(character, otherSquad.cc, true);
 
                                    // A Boss must exist in the scene; troopers and squads are also
                                    // kept from colliding with it.
                                    Physics.IgnoreCollision(character, FindObjectOfType<Boss>().GetComponent<CharacterController>());
                             }
 
-                            foreach (Trooper trooper in expression.members)
+                            foreach (Trooper trooper in otherSquad.members)
                             {
                                    Physics.IgnoreCollision(cc, trooper.GetComponent<CharacterController>(), true);
 
