@@ -133,11 +133,11 @@ public class FriendlySquad : Squad
                                    transform.rotation = targetRotation;
 
                                    Vector3 position = transform.position;
-                                   Vector3 squadPositionScale = squadPosition.position;
+                                   Vector3 slotPosition = squadPosition.position;
                                    position.y = 0;
-                                   squadPositionScale.y = 0;
+                                   slotPosition.y = 0;
 
-                                   if (Vector3.Distance(position, squadPositionScale) > 0.1f)
+                                   if (Vector3.Distance(position, slotPosition) > 0.1f)
                                    {
                                           cc.Move(transform.forward * movementSpeed * Time.deltaTime);
                                    }
@@ -153,11 +153,11 @@ public class FriendlySquad : Squad
                             Quaternion targetRotation = Quaternion.LookRotation(targetDirection);
                             transform.rotation = targetRotation;
                             Vector3 position = transform.position;
-                            Vector3 squadPositionScale = squadPosition.position;
+                            Vector3 slotPosition = squadPosition.position;
                             position.y = 0;
-                            squadPositionScale.y = 0;
+                            slotPosition.y = 0;
 
-                            if (Vector3.Distance(position, squadPositionScale) > 0.1f)
+                            if (Vector3.Distance(position, slotPosition) > 0.1f)
                             {
                                    cc.Move(transform.forward * movementSpeed * Time.deltaTime);
                             }

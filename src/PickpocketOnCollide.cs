@@ -15,8 +15,8 @@ public class PickpocketOnCollide : MonoBehaviour
     /// Only one enemy's original stats are kept, so overlapping enemies overwrite each other's
     /// saved values.
     /// </summary>
-    float storage1 = 0f;
-    float storage2 = 0f;
+    float savedAttackCooldown = 0f;
+    float savedMovementSpeed = 0f;
 
     // Start is called before the first frame update
     void Start()
@@ -38,17 +38,17 @@ public class PickpocketOnCollide : MonoBehaviour
             // The gold doubling is undone by the halve-and-round on exit; an odd value such as 7
             // becomes 14 then back to 7.
             other.GetComponent<EnemyBase>().goldDrop = other.GetComponent<EnemyBase>().goldDrop * 2;
-            storage1 = other.GetComponent<EnemySquad>().attackCooldown;
-            storage2 = other.GetComponent<EnemySquad>().movementSpeed;
+            savedAttackCooldown = other.GetComponent<EnemySquad>().attackCooldown;
+            savedMovementSpeed = other.GetComponent<EnemySquad>().movementSpeed;
             // Cooldown is multiplied by 1.5 and speed by 0.5; the originals are saved just above
             // so exit can restore them.
             other.GetComponent<EnemySquad>().attackCooldown = other.GetComponent<EnemySquad>().attackCooldown * 1.5f;
             other.GetComponent<EnemySquad>().movementSpeed = other.GetComponent<EnemySquad>().movementSpeed * 0.5f;
             // The effect is placed half a unit below the enemy's position.
-            Vector3 newTransform = new Vector3(other.transform.position.x, other.transform.position.y -0.5f, other.transform.position.z);
+            Vector3 newPosition = new Vector3(other.transform.position.x, other.transform.position.y -0.5f, other.transform.position.z);
             pickpocket.SetActive(true);
             StartCoroutine(Countdown(1f, pickpocket));
-            pickpocket.transform.position = newTransform; 
+            pickpocket.transform.position = newPosition; 
         }
     }
 
@@ -58,8 +58,8 @@ public class PickpocketOnCollide : MonoBehaviour
        if(other.GetComponent<EnemyBase>() != null)
        {
            other.GetComponent<EnemyBase>().goldDrop = Mathf.RoundToInt(other.GetComponent<EnemyBase>().goldDrop* 0.5f);
-           other.GetComponent<EnemySquad>().attackCooldown = storage1;
-           other.GetComponent<EnemySquad>().movementSpeed = storage2;
+           other.GetComponent<EnemySquad>().attackCooldown = savedAttackCooldown;
+           other.GetComponent<EnemySquad>().movementSpeed = savedMovementSpeed;
            pickpocket.SetActive(false);
        }
     }

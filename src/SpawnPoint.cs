@@ -19,7 +19,7 @@ public class SpawnPoint : MonoBehaviour
 
        public void Spawn()
        {
-              GameObject type = null;
+              GameObject prefab = null;
               float range = 0;
 
               // Each type picks its prefab and an attack range: Harpie 5, Elemental 2, Skellington
@@ -27,24 +27,24 @@ public class SpawnPoint : MonoBehaviour
               switch (enemyType)
               {
                      case Enum.EnemyType.Skellington:
-                            type = generator.skellington;
+                            prefab = generator.skellington;
                             range = 1;
                             break;
                      case Enum.EnemyType.Elemental:
-                            type = generator.elemental;
+                            prefab = generator.elemental;
                             range = 2;
                             break;
                      case Enum.EnemyType.Harpie:
-                            type = generator.harpies;
+                            prefab = generator.harpies;
                             range = 5;
                             break;
                      case Enum.EnemyType.Ratling:
-                            type = generator.ratling;
+                            prefab = generator.ratling;
                             range = 1;
                             break;
               }
 
-              GameObject newEnemy = Instantiate(type, transform.position, transform.rotation, enemyParent);
+              GameObject newEnemy = Instantiate(prefab, transform.position, transform.rotation, enemyParent);
 
               // The prefab must carry EnemyBase, EnemySquad and Squad, which receive the
               // generator, player, level and range.

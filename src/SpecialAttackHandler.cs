@@ -21,13 +21,13 @@ public class SpecialAttackHandler : MonoBehaviour
     public PlayerBase player;
     public SkillHandler skillHandler; 
 
-    float storage = 0f;
-    float storage1 = 0f;
-    float storage2 = 0f;
-    float storage3 = 0f;
-    float storage4 = 0f;
-    float storage5 = 0f;
-    float storage6 = 0f;
+    float savedMovementSpeed = 0f;
+    float savedCooldown1 = 0f;
+    float savedCooldown2 = 0f;
+    float savedCooldown3 = 0f;
+    float savedDamage1 = 0f;
+    float savedDamage2 = 0f;
+    float savedDamage3 = 0f;
 
     FriendlySquad squad1;
     FriendlySquad squad2;
@@ -54,8 +54,8 @@ public class SpecialAttackHandler : MonoBehaviour
         int damage = player.level * 5+5;
         cylinderCollider.GetComponentInChildren<DamageOnCollide>().damage = damage;
         // The arrow shower spawns 10 units above the player's current target, which must be set.
-        Vector3 newTransform = new Vector3(player.gameObject.GetComponent<PlayerMovement>().target.transform.position.x, player.gameObject.GetComponent<PlayerMovement>().target.transform.position.y + 10, player.gameObject.GetComponent<PlayerMovement>().target.transform.position.z);
-        cylinderCollider.transform.position = newTransform;
+        Vector3 newPosition = new Vector3(player.gameObject.GetComponent<PlayerMovement>().target.transform.position.x, player.gameObject.GetComponent<PlayerMovement>().target.transform.position.y + 10, player.gameObject.GetComponent<PlayerMovement>().target.transform.position.z);
+        cylinderCollider.transform.position = newPosition;
         cylinderCollider.GetComponent<ParticleSystem>().Play();
         StartCoroutine(Countdown(2f, cylinderCollider));
     }
@@ -132,11 +132,11 @@ public class SpecialAttackHandler : MonoBehaviour
         charge.SetActive(true);
         // Saved values are overwritten if Charge fires again before it expires, so the boosted
         // values would then be restored as the base.
-        storage = player.GetComponent<PlayerMovement>().movementSpeed;
+        savedMovementSpeed = player.GetComponent<PlayerMovement>().movementSpeed;
         player.GetComponent<PlayerMovement>().movementSpeed = player.GetComponent<PlayerMovement>().movementSpeed *1.5f;
-        storage1 =squad1.attackCooldown;
-        storage2 =squad2.attackCooldown;
-        storage3 =squad3.attackCooldown;
+        savedCooldown1 =squad1.attackCooldown;
+        savedCooldown2 =squad2.attackCooldown;
+        savedCooldown3 =squad3.attackCooldown;
         squad1.attackCooldown = squad1.attackCooldown *0.5f;
         squad2.attackCooldown = squad2.attackCooldown *0.5f;
         squad3.attackCooldown = squad3.attackCooldown *0.5f;
@@ -153,10 +153,10 @@ public class SpecialAttackHandler : MonoBehaviour
         totalTime += Time.deltaTime;
         yield return null;
     }
-    player.GetComponent<PlayerMovement>().movementSpeed = storage;
-    squad1.attackCooldown = storage1;
-    squad2.attackCooldown = storage2;
-    squad3.attackCooldown = storage3;
+    player.GetComponent<PlayerMovement>().movementSpeed = savedMovementSpeed;
+    squad1.attackCooldown = savedCooldown1;
+    squad2.attackCooldown = savedCooldown2;
+    squad3.attackCooldown = savedCooldown3;
     collider.SetActive(false);
     }
 
@@ -223,9 +223,9 @@ public class SpecialAttackHandler : MonoBehaviour
         tune.SetActive(true);
         // Base damage is saved before the 1.5 boost; as with Charge, recasting before expiry saves
         // boosted values instead.
-        storage4 = squad1.GetComponent<FriendlySquad>().damage;
-        storage5 = squad2.GetComponent<FriendlySquad>().damage;
-        storage6 = squad3.GetComponent<FriendlySquad>().damage; 
+        savedDamage1 = squad1.GetComponent<FriendlySquad>().damage;
+        savedDamage2 = squad2.GetComponent<FriendlySquad>().damage;
+        savedDamage3 = squad3.GetComponent<FriendlySquad>().damage; 
         squad1.GetComponent<FriendlySquad>().damage = squad1.GetComponent<FriendlySquad>().damage *1.5f;
         squad2.GetComponent<FriendlySquad>().damage = squad2.GetComponent<FriendlySquad>().damage *1.5f;
         squad3.GetComponent<FriendlySquad>().damage = squad3.GetComponent<FriendlySquad>().damage *1.5f;
@@ -240,9 +240,9 @@ public class SpecialAttackHandler : MonoBehaviour
         totalTime += Time.deltaTime;
         yield return null;
     }
-    squad1.GetComponent<FriendlySquad>().damage = storage4;
-    squad2.GetComponent<FriendlySquad>().damage = storage5;
-    squad3.GetComponent<FriendlySquad>().damage = storage6;
+    squad1.GetComponent<FriendlySquad>().damage = savedDamage1;
+    squad2.GetComponent<FriendlySquad>().damage = savedDamage2;
+    squad3.GetComponent<FriendlySquad>().damage = savedDamage3;
     collider.SetActive(false);
     }
 }
