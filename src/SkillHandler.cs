@@ -98,7 +98,7 @@ public class SkillHandler : MonoBehaviour
         // The slot becomes usable only after the loop, and its frame is enlarged to 1.1 to show it
         // is ready.
         btn_select.interactable = true;
-        skillFill.gameObject.transform.parent.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+        skillFill.transform.parent.localScale = new Vector3(1.1f, 1.1f, 1.1f);
 
     }
 
@@ -176,19 +176,19 @@ public class SkillHandler : MonoBehaviour
             // Skill runs before the new countdown so a Commander or Bard refreshing other slots
             // does not re-ready this one.
             Skill(skill1);
-            skillFill1.gameObject.transform.parent.transform.localScale = new Vector3(1f, 1f, 1f);
+            skillFill1.transform.parent.localScale = Vector3.one;
             btnSkill1.interactable = false;
             countdowns[0] = StartCoroutine(Countdown(1));   
             break;
             case 2: 
             Skill(skill2);
-            skillFill2.gameObject.transform.parent.transform.localScale = new Vector3(1f, 1f, 1f);
+            skillFill2.transform.parent.localScale = Vector3.one;
             btnSkill2.interactable = false;
             countdowns[1] = StartCoroutine(Countdown(2));   
             break;
             case 3: 
             Skill(skill3);
-            skillFill3.gameObject.transform.parent.transform.localScale = new Vector3(1f, 1f, 1f);
+            skillFill3.transform.parent.localScale = Vector3.one;
             btnSkill3.interactable = false;
             countdowns[2] = StartCoroutine(Countdown(3));  
             break;
@@ -301,15 +301,15 @@ public class SkillHandler : MonoBehaviour
                 if(s ==0){
                     btnSkill1.interactable = true;
                     skillFill1.fillAmount = 0;
-                    skillFill1.gameObject.transform.parent.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+                    skillFill1.transform.parent.localScale = new Vector3(1.1f, 1.1f, 1.1f);
                 }else if(s == 1){
                     btnSkill2.interactable = true;
                      skillFill2.fillAmount = 0;
-                     skillFill2.gameObject.transform.parent.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+                     skillFill2.transform.parent.localScale = new Vector3(1.1f, 1.1f, 1.1f);
                 }else if(s == 2){
                     btnSkill3.interactable = true;
                      skillFill3.fillAmount = 0;
-                     skillFill3.gameObject.transform.parent.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+                     skillFill3.transform.parent.localScale = new Vector3(1.1f, 1.1f, 1.1f);
                 }
             }
         }
@@ -325,15 +325,15 @@ public class SkillHandler : MonoBehaviour
                 if(s ==0){
                     btnSkill1.interactable = true;
                     skillFill1.fillAmount = 0;
-                    skillFill1.gameObject.transform.parent.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+                    skillFill1.transform.parent.localScale = new Vector3(1.1f, 1.1f, 1.1f);
                 }else if(s == 1){
                     btnSkill2.interactable = true;
                     skillFill2.fillAmount = 0;
-                    skillFill2.gameObject.transform.parent.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+                    skillFill2.transform.parent.localScale = new Vector3(1.1f, 1.1f, 1.1f);
                 }else if(s == 2){
                     btnSkill3.interactable = true;
                     skillFill3.fillAmount = 0;
-                    skillFill3.gameObject.transform.parent.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
+                    skillFill3.transform.parent.localScale = new Vector3(1.1f, 1.1f, 1.1f);
                 }
             }
         }

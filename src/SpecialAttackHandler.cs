@@ -54,7 +54,7 @@ public class SpecialAttackHandler : MonoBehaviour
         int damage = player.level * 5+5;
         cylinderCollider.GetComponentInChildren<DamageOnCollide>().damage = damage;
         // The arrow shower spawns 10 units above the player's current target, which must be set.
-        Vector3 newPosition = new Vector3(player.gameObject.GetComponent<PlayerMovement>().target.transform.position.x, player.gameObject.GetComponent<PlayerMovement>().target.transform.position.y + 10, player.gameObject.GetComponent<PlayerMovement>().target.transform.position.z);
+        Vector3 newPosition = new Vector3(player.GetComponent<PlayerMovement>().target.position.x, player.GetComponent<PlayerMovement>().target.position.y + 10, player.GetComponent<PlayerMovement>().target.position.z);
         cylinderCollider.transform.position = newPosition;
         cylinderCollider.GetComponent<ParticleSystem>().Play();
         StartCoroutine(Countdown(2f, cylinderCollider));
@@ -223,12 +223,12 @@ public class SpecialAttackHandler : MonoBehaviour
         tune.SetActive(true);
         // Base damage is saved before the 1.5 boost; as with Charge, recasting before expiry saves
         // boosted values instead.
-        savedDamage1 = squad1.GetComponent<FriendlySquad>().damage;
-        savedDamage2 = squad2.GetComponent<FriendlySquad>().damage;
-        savedDamage3 = squad3.GetComponent<FriendlySquad>().damage; 
-        squad1.GetComponent<FriendlySquad>().damage = squad1.GetComponent<FriendlySquad>().damage *1.5f;
-        squad2.GetComponent<FriendlySquad>().damage = squad2.GetComponent<FriendlySquad>().damage *1.5f;
-        squad3.GetComponent<FriendlySquad>().damage = squad3.GetComponent<FriendlySquad>().damage *1.5f;
+        savedDamage1 = squad1.damage;
+        savedDamage2 = squad2.damage;
+        savedDamage3 = squad3.damage; 
+        squad1.damage = squad1.damage *1.5f;
+        squad2.damage = squad2.damage *1.5f;
+        squad3.damage = squad3.damage *1.5f;
         StartCoroutine(CountdownTune(player.level * 2, tune));
     }
     private IEnumerator CountdownTune(float duration, GameObject collider)
@@ -240,9 +240,9 @@ public class SpecialAttackHandler : MonoBehaviour
         totalTime += Time.deltaTime;
         yield return null;
     }
-    squad1.GetComponent<FriendlySquad>().damage = savedDamage1;
-    squad2.GetComponent<FriendlySquad>().damage = savedDamage2;
-    squad3.GetComponent<FriendlySquad>().damage = savedDamage3;
+    squad1.damage = savedDamage1;
+    squad2.damage = savedDamage2;
+    squad3.damage = savedDamage3;
     collider.SetActive(false);
     }
 }

@@ -66,21 +66,21 @@ public class TroopSelection : MonoBehaviour
         if (squadSelected1 && squadSelected2)
         {
             selectedSquad = squad3;
-            squad3.transform.gameObject.transform.gameObject.SetActive(true);
+            squad3.gameObject.SetActive(true);
             squadSelected3 = true;
             CloseUnitSelection();
         }
         else if (squadSelected1 && squadSelected3)
         {
             selectedSquad = squad2;
-            squad2.transform.gameObject.SetActive(true);
+            squad2.gameObject.SetActive(true);
             squadSelected2 = true;
             CloseUnitSelection();
         }
         else if (squadSelected2 && squadSelected3)
         {
             selectedSquad = squad1;
-            squad1.transform.gameObject.SetActive(true);
+            squad1.gameObject.SetActive(true);
             squadSelected1 = true;
             CloseUnitSelection();
         }
@@ -89,12 +89,12 @@ public class TroopSelection : MonoBehaviour
            
             // With only slot 1 filled, slot 2 comes next, even when slot 3 is empty.
             selectedSquad = squad2;
-            squad2.transform.gameObject.SetActive(true);
+            squad2.gameObject.SetActive(true);
             squadSelected2 = true;
         }
         else
         {
-            squad1.transform.gameObject.SetActive(true);
+            squad1.gameObject.SetActive(true);
             squadSelected1 = true;
         }
         return selectedSquad;
@@ -434,7 +434,7 @@ public class TroopSelection : MonoBehaviour
         skillH.SelectSkill(1, "none");
         OpenUnitSelection();
         squad1.UnselectSquad();
-        squad1.transform.gameObject.SetActive(false);
+        squad1.gameObject.SetActive(false);
         squadSelected1 = false;
     }
 
@@ -444,7 +444,7 @@ public class TroopSelection : MonoBehaviour
         skillH.SelectSkill(2, "none");
         OpenUnitSelection();
         squad2.UnselectSquad();
-        squad2.transform.gameObject.SetActive(false);
+        squad2.gameObject.SetActive(false);
         squadSelected2 = false;
     }
 
@@ -454,7 +454,7 @@ public class TroopSelection : MonoBehaviour
         skillH.SelectSkill(3, "none");
         OpenUnitSelection();
         squad3.UnselectSquad();
-        squad3.transform.gameObject.SetActive(false);
+        squad3.gameObject.SetActive(false);
         squadSelected3 = false;
     }
 }

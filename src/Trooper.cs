@@ -120,45 +120,45 @@ public class Trooper : MonoBehaviour
     {
         // Each weapon root must carry a WeaponSelector with all three tiers assigned or this
         // throws.
-        melee.gameObject.GetComponent<WeaponSelector>().tier1.SetActive(false);
-        melee.gameObject.GetComponent<WeaponSelector>().tier2.SetActive(false);
-        melee.gameObject.GetComponent<WeaponSelector>().tier3.SetActive(false);
-        magic.gameObject.GetComponent<WeaponSelector>().tier1.SetActive(false);
-        magic.gameObject.GetComponent<WeaponSelector>().tier2.SetActive(false);
-        magic.gameObject.GetComponent<WeaponSelector>().tier3.SetActive(false);
-        ranged.gameObject.GetComponent<WeaponSelector>().tier1.SetActive(false);
-        ranged.gameObject.GetComponent<WeaponSelector>().tier2.SetActive(false);
-        ranged.gameObject.GetComponent<WeaponSelector>().tier3.SetActive(false);
+        melee.GetComponent<WeaponSelector>().tier1.SetActive(false);
+        melee.GetComponent<WeaponSelector>().tier2.SetActive(false);
+        melee.GetComponent<WeaponSelector>().tier3.SetActive(false);
+        magic.GetComponent<WeaponSelector>().tier1.SetActive(false);
+        magic.GetComponent<WeaponSelector>().tier2.SetActive(false);
+        magic.GetComponent<WeaponSelector>().tier3.SetActive(false);
+        ranged.GetComponent<WeaponSelector>().tier1.SetActive(false);
+        ranged.GetComponent<WeaponSelector>().tier2.SetActive(false);
+        ranged.GetComponent<WeaponSelector>().tier3.SetActive(false);
 
         switch (unit)
         {
             case "Barbarian":
-                melee.gameObject.GetComponent<WeaponSelector>().tier2.SetActive(true);
+                melee.GetComponent<WeaponSelector>().tier2.SetActive(true);
                 break;
             case "Knight":
-                melee.gameObject.GetComponent<WeaponSelector>().tier1.SetActive(true);
+                melee.GetComponent<WeaponSelector>().tier1.SetActive(true);
                 print("sword selected");
                 break;
             case "Commander":
-                melee.gameObject.GetComponent<WeaponSelector>().tier3.SetActive(true);
+                melee.GetComponent<WeaponSelector>().tier3.SetActive(true);
                 break;
             case "Mage":
-                magic.gameObject.GetComponent<WeaponSelector>().tier2.SetActive(true);
+                magic.GetComponent<WeaponSelector>().tier2.SetActive(true);
                 break;
             case "Cleric":
-                magic.gameObject.GetComponent<WeaponSelector>().tier1.SetActive(true);
+                magic.GetComponent<WeaponSelector>().tier1.SetActive(true);
                 break;
             case "Sorcerer":
-                magic.gameObject.GetComponent<WeaponSelector>().tier3.SetActive(true);
+                magic.GetComponent<WeaponSelector>().tier3.SetActive(true);
                 break;
             case "Ranger":
-                ranged.gameObject.GetComponent<WeaponSelector>().tier1.SetActive(true);
+                ranged.GetComponent<WeaponSelector>().tier1.SetActive(true);
                 break;
             case "Bard":
-                ranged.gameObject.GetComponent<WeaponSelector>().tier2.SetActive(true);
+                ranged.GetComponent<WeaponSelector>().tier2.SetActive(true);
                 break;
             case "Thief":
-                ranged.gameObject.GetComponent<WeaponSelector>().tier3.SetActive(true);
+                ranged.GetComponent<WeaponSelector>().tier3.SetActive(true);
                 break;
 
         }
