@@ -144,10 +144,10 @@ public class PlayerMovement : MonoBehaviour
                      if (currentlyFocused < 0)
                             currentlyFocused = 0;
 
-                     Gizmos.color = new Color(1, 0, 0, 1);
+                     Gizmos.color = Color.red;
                      Gizmos.DrawLine(transform.position, path.targets[currentlyFocused].position);
 
-                     Gizmos.color = new Color(0, 1, 0, 1);
+                     Gizmos.color = Color.green;
                      for (int i = 0; i < path.targets.Count - 1; i++)
                             Gizmos.DrawLine(path.targets[i].position, path.targets[i + 1].position);
               }
